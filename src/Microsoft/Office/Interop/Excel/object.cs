@@ -51,6 +51,12 @@ namespace Microsoft.Office.Interop.Excel
         Workbook Add([In, Optional, MarshalAs(UnmanagedType.Struct)] object Template);
     }
 
+    [ComImport, Guid("000208DA-0000-0000-C000-000000000046"), TypeIdentifier]
+    public interface Workbook
+    {
+        object ActiveSheet { [DispId(307)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
+    }
+
     [ComImport, DefaultMember("_Default"), Guid("000208D5-0000-0000-C000-000000000046"), TypeIdentifier]
     public interface _Application
     {
