@@ -1,15 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO.Ports;
+using System.Linq;
 using System.Windows.Forms;
+using MAS345_GUI.Properties;
 
 namespace MAS345_GUI
 {
-    //Main window: connects to the meter, takes readings and lists them
+    //Main window: connects to the meter, takes readings, lists and graphs them
     public class MainForm : Form
     {
-        //readings shown in the grid
+        //readings shown in the grid and the graph
         internal BindingList<MeasureListItem> Readings = new BindingList<MeasureListItem>();
         //line settings of the meter
         internal MasSerialPort Port = new MasSerialPort { BaudRate = 600, DataBits = 7, Parity = Parity.None, StopBits = StopBits.Two, DtrEnable = true, RtsEnable = false, ReadTimeout = 3000 };
@@ -23,6 +26,7 @@ namespace MAS345_GUI
         Label ValueLabel = new Label { Font = new Font(FontFamily.GenericSansSerif, 24), AutoSize = true };
         Label TypeLabel = new Label { AutoSize = true };
         DataGridView Grid = new DataGridView { Dock = DockStyle.Fill };
+        Panel Graph = new Panel { Dock = DockStyle.Fill, BackColor = Color.White };
         ToolStripStatusLabel Status = new ToolStripStatusLabel();
 
         public MainForm()
@@ -34,7 +38,28 @@ namespace MAS345_GUI
             Bar.Controls.AddRange(new Control[] { PortBox, ConnectButton, ContinousBox, StartButton, new Label { Text = "Comment:", AutoSize = true }, CommentBox, ColorButton, ValueLabel, TypeLabel });
             var StatusBar = new StatusStrip();
             StatusBar.Items.Add(Status);
-            Controls.AddRange(new Control[] { Grid, Bar, StatusBar });
+            var Split = new SplitContainer { Dock = DockStyle.Fill };
+            Split.Panel1.Controls.Add(Grid);
+            Split.Panel2.Controls.Add(Graph);
+            var Menu = new MenuStrip();
+            var GraphMenu = new ToolStripMenuItem("Graph");
+            Menu.Items.Add(GraphMenu);
+            Controls.AddRange(new Control[] { Split, Bar, StatusBar, Menu });
+            Split.SplitterDistance = 450;
+
+            //each label item flips its setting, kept for the next start
+            foreach (var Name in new[] { "Comment", "Date", "Time" })
+            {
+                var Item = new ToolStripMenuItem(Name) { CheckOnClick = true, Checked = (bool)Settings.Default["GraphShow" + Name] };
+                Item.CheckedChanged += (s, e) =>
+                {
+                    Settings.Default["GraphShow" + Name] = Item.Checked;
+                    Settings.Default.Save();
+                    Graph.Invalidate();
+                };
+                GraphMenu.DropDownItems.Add(Item);
+            }
+            Graph.Paint += (s, e) => DrawGraph(e.Graphics);
 
             Grid.DataSource = Readings;
             //only the comment is edited, each row has its item's colour
@@ -45,6 +70,7 @@ namespace MAS345_GUI
                 Grid.Columns["ItemColor"].Visible = false;
             };
             Grid.CellFormatting += (s, e) => e.CellStyle.BackColor = Readings[e.RowIndex].ItemColor;
+            Grid.CellValueChanged += (s, e) => Graph.Invalidate();
 
             ConnectButton.Click += (s, e) =>
             {
@@ -115,8 +141,42 @@ namespace MAS345_GUI
                 ValueLabel.Text = Item.ScaledValueWithUnit;
                 TypeLabel.Text = Item.Type.ToString();
                 Status.Text = "Reading at " + Item.Time;
+                Graph.Invalidate();
             };
             Worker.RunWorkerCompleted += (s, e) => StartButton.Text = "Start";
+        }
+
+        //draws the readings of the newest reading's type, each in its colour and labelled
+        void DrawGraph(Graphics Canvas)
+        {
+            if (Readings.Count == 0)
+                return;
+            var Newest = Readings[Readings.Count - 1];
+            var Points = Readings.Where(Item => Item.Type == Newest.Type).ToList();
+            double Min = Points.Min(Item => Item.Value), Range = Math.Max(Points.Max(Item => Item.Value) - Min, 1e-12);
+            Canvas.DrawString(Newest.Type + " [" + Newest.Unit + "]", Font, Brushes.Black, 10, 10);
+            for (int i = 0; i < Points.Count; i++)
+            {
+                float X = 20 + i * (Graph.Width - 200f) / Math.Max(Points.Count - 1, 1);
+                float Y = 40 + (float)((1 - (Points[i].Value - Min) / Range) * (Graph.Height - 80));
+                using (var Brush = new SolidBrush(Points[i].ItemColor))
+                    Canvas.FillEllipse(Brush, X - 5, Y - 5, 10, 10);
+                Canvas.DrawEllipse(Pens.Black, X - 5, Y - 5, 10, 10);
+                Canvas.DrawString(GraphLabel(Points[i]), Font, Brushes.Black, X + 8, Y - 7);
+            }
+        }
+
+        //value with unit, then the comment, date and time that the settings ask for
+        internal static string GraphLabel(MeasureListItem Item)
+        {
+            var Notes = new List<string>();
+            if (Settings.Default.GraphShowComment && !string.IsNullOrEmpty(Item.ItemComment))
+                Notes.Add(Item.ItemComment);
+            if (Settings.Default.GraphShowDate)
+                Notes.Add(Item.Time.ToShortDateString());
+            if (Settings.Default.GraphShowTime)
+                Notes.Add(Item.Time.ToString("HH:mm:ss"));
+            return Item.ScaledValueWithUnit + (Notes.Count > 0 ? " (" + string.Join(", ", Notes) + ")" : "");
         }
     }
 }
