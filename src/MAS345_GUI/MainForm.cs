@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.IO.Ports;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using MAS345_GUI.Properties;
 
@@ -42,8 +44,11 @@ namespace MAS345_GUI
             Split.Panel1.Controls.Add(Grid);
             Split.Panel2.Controls.Add(Graph);
             var Menu = new MenuStrip();
+            var FileMenu = new ToolStripMenuItem("File");
+            FileMenu.DropDownItems.Add("Open…", null, (s, e) => RunFileJob(new OpenFileDialog(), OpenList));
+            FileMenu.DropDownItems.Add("Save…", null, (s, e) => RunFileJob(new SaveFileDialog(), SaveList));
             var GraphMenu = new ToolStripMenuItem("Graph");
-            Menu.Items.Add(GraphMenu);
+            Menu.Items.AddRange(new[] { FileMenu, GraphMenu });
             Controls.AddRange(new Control[] { Split, Bar, StatusBar, Menu });
             Split.SplitterDistance = 450;
 
@@ -146,6 +151,43 @@ namespace MAS345_GUI
             Worker.RunWorkerCompleted += (s, e) => StartButton.Text = "Start";
         }
 
+        //asks for a file and runs Job on it
+        void RunFileJob(FileDialog Dialog, Action<string> Job)
+        {
+            using (Dialog)
+                if (Dialog.ShowDialog() == DialogResult.OK)
+                    Try(() => Job(Dialog.FileName));
+        }
+
+        //runs Job, showing a failure in a message box
+        void Try(Action Job)
+        {
+            try
+            {
+                Job();
+            }
+            catch (Exception Ex)
+            {
+                MessageBox.Show(Ex.Message, Text);
+            }
+        }
+
+        //writes the whole list to FileName
+        internal void SaveList(string FileName)
+        {
+            using (var Stream = File.Create(FileName))
+                new BinaryFormatter().Serialize(Stream, Readings.ToList());
+        }
+
+        //replaces the list with the one saved in FileName
+        internal void OpenList(string FileName)
+        {
+            using (var Stream = File.OpenRead(FileName))
+                Readings = new BindingList<MeasureListItem>((List<MeasureListItem>)new BinaryFormatter().Deserialize(Stream));
+            Grid.DataSource = Readings;
+            Graph.Invalidate();
+        }
+
         //draws the readings of the newest reading's type, each in its colour and labelled
         void DrawGraph(Graphics Canvas)
         {
@@ -157,7 +199,7 @@ namespace MAS345_GUI
             Canvas.DrawString(Newest.Type + " [" + Newest.Unit + "]", Font, Brushes.Black, 10, 10);
             for (int i = 0; i < Points.Count; i++)
             {
-                float X = 20 + i * (Graph.Width - 200f) / Math.Max(Points.Count - 1, 1);
+                float X = 20 + i * (Graph.Width - 300f) / Math.Max(Points.Count - 1, 1);
                 float Y = 40 + (float)((1 - (Points[i].Value - Min) / Range) * (Graph.Height - 80));
                 using (var Brush = new SolidBrush(Points[i].ItemColor))
                     Canvas.FillEllipse(Brush, X - 5, Y - 5, 10, 10);
