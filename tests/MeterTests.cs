@@ -4,6 +4,9 @@ using System.IO;
 using System.Threading;
 using Xunit;
 
+//forms are made one at a time: Mono's Windows Forms hangs when threads make them at once
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MAS345_GUI.Tests
 {
     public class MeterTests

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using MAS345_GUI.Properties;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace MAS345_GUI
 {
@@ -47,6 +48,7 @@ namespace MAS345_GUI
             var FileMenu = new ToolStripMenuItem("File");
             FileMenu.DropDownItems.Add("Open…", null, (s, e) => RunFileJob(new OpenFileDialog(), OpenList));
             FileMenu.DropDownItems.Add("Save…", null, (s, e) => RunFileJob(new SaveFileDialog(), SaveList));
+            FileMenu.DropDownItems.Add("Export to Excel", null, (s, e) => Try(ExportToExcel));
             var GraphMenu = new ToolStripMenuItem("Graph");
             Menu.Items.AddRange(new[] { FileMenu, GraphMenu });
             Controls.AddRange(new Control[] { Split, Bar, StatusBar, Menu });
@@ -186,6 +188,29 @@ namespace MAS345_GUI
                 Readings = new BindingList<MeasureListItem>((List<MeasureListItem>)new BinaryFormatter().Deserialize(Stream));
             Grid.DataSource = Readings;
             Graph.Invalidate();
+        }
+
+        //writes the list to a new Excel sheet, a row per reading
+        internal void ExportToExcel()
+        {
+            var App = new Excel.Application();
+            App.ScreenUpdating = false;
+            var Sheet = (Excel._Worksheet)App.Workbooks.Add(Type.Missing).ActiveSheet;
+            App.Visible = true;
+            Sheet.Name = "MAS-345";
+            var Header = new[] { "Time", "Type", "Value", "Comment" };
+            for (int Column = 1; Column <= 4; Column++)
+                Sheet.Cells[1, Column] = Header[Column - 1];
+            for (int Row = 2; Row <= Readings.Count + 1; Row++)
+            {
+                var Item = Readings[Row - 2];
+                Sheet.Cells[Row, 1] = Item.Time.ToString();
+                Sheet.Cells[Row, 2] = Item.Type.ToString();
+                Sheet.Cells[Row, 3] = Item.ScaledValueWithUnit;
+                Sheet.Cells[Row, 4] = Item.ItemComment;
+            }
+            Sheet["A1", "D" + (Readings.Count + 1)].Columns.AutoFit();
+            App.ScreenUpdating = true;
         }
 
         //draws the readings of the newest reading's type, each in its colour and labelled

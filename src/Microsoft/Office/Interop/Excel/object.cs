@@ -69,6 +69,11 @@ namespace Microsoft.Office.Interop.Excel
         Workbooks Workbooks { [DispId(572)] [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
 
+    [ComImport, Guid("000208D5-0000-0000-C000-000000000046"), CoClass(typeof(ExcelStandIn))]
+    public interface Application : _Application
+    {
+    }
+
     [ComImport, Guid("000208D8-0000-0000-C000-000000000046"), TypeIdentifier]
     public interface _Worksheet
     {
