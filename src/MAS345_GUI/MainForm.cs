@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.IO.Ports;
@@ -50,7 +51,9 @@ namespace MAS345_GUI
             FileMenu.DropDownItems.Add("Save…", null, (s, e) => RunFileJob(new SaveFileDialog(), SaveList));
             FileMenu.DropDownItems.Add("Export to Excel", null, (s, e) => Try(ExportToExcel));
             var GraphMenu = new ToolStripMenuItem("Graph");
-            Menu.Items.AddRange(new[] { FileMenu, GraphMenu });
+            var HelpMenu = new ToolStripMenuItem("Help");
+            HelpMenu.DropDownItems.Add("About", null, (s, e) => ShowAbout());
+            Menu.Items.AddRange(new[] { FileMenu, GraphMenu, HelpMenu });
             Controls.AddRange(new Control[] { Split, Bar, StatusBar, Menu });
             Split.SplitterDistance = 450;
 
@@ -61,6 +64,8 @@ namespace MAS345_GUI
                 Item.CheckedChanged += (s, e) =>
                 {
                     Settings.Default["GraphShow" + Name] = Item.Checked;
+                    //Mono saves a string setting left at its default as empty
+                    Settings.Default.LicenseUrl = Settings.Default.LicenseUrl;
                     Settings.Default.Save();
                     Graph.Invalidate();
                 };
@@ -188,6 +193,37 @@ namespace MAS345_GUI
                 Readings = new BindingList<MeasureListItem>((List<MeasureListItem>)new BinaryFormatter().Deserialize(Stream));
             Grid.DataSource = Readings;
             Graph.Invalidate();
+        }
+
+        //shows the program's name, version, git build and links
+        void ShowAbout()
+        {
+            var Assembly = typeof(MainForm).Assembly;
+            var Build = ((AssemblyGitBuild)Attribute.GetCustomAttribute(Assembly, typeof(AssemblyGitBuild))).gitBuild;
+            var Box = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
+            Box.Controls.Add(new Label { Text = "MAS345_GUI " + Assembly.GetName().Version + ", build " + Build.Substring(0, 8), AutoSize = true });
+            foreach (var (Name, Url) in new[] { ("Source", Settings.Default.GitHubUrl), ("Home page", Settings.Default.HomePageUrl), ("Licence", Settings.Default.LicenseUrl) })
+            {
+                var Link = new LinkLabel { Text = Name + ": " + Url, AutoSize = true };
+                Link.LinkClicked += (s, e) =>
+                {
+                    try
+                    {
+                        //Mono 6.8 finds no browser for a bare URL: xdg-open hands it on
+                        Process.Start("xdg-open", Url);
+                    }
+                    catch (Exception Ex)
+                    {
+                        MessageBox.Show("No browser could be started: " + Ex.Message, Text);
+                    }
+                };
+                Box.Controls.Add(Link);
+            }
+            using (var About = new Form { Text = "About MAS345_GUI", Size = new Size(450, 160) })
+            {
+                About.Controls.Add(Box);
+                About.ShowDialog(this);
+            }
         }
 
         //writes the list to a new Excel sheet, a row per reading
