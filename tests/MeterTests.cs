@@ -20,7 +20,7 @@ namespace MAS345_GUI.Tests
         {
             var Link = Path.Combine(Path.GetTempPath(), "mas345-test");
             File.Delete(Link);
-            var Meter = Process.Start("python3", $"{Root}/stubs/meter.py {Link} \"DC -1.234   V\" \"DC  12.34  mV\" \"OH  1.500kOhm\" \"AC  0.123  mA\" \"DC  O.L    V\"");
+            var Meter = Process.Start("python3", $"{Root}/stubs/meter.py {Link} \"DC -1.234   V\" \"DC  12.34  mV\" \"OH  1.500kOhm\" \"AC  0.123  mA\" \"DC   O.L    V\"");
             try
             {
                 while (!File.Exists(Link))

@@ -25,9 +25,12 @@ namespace MAS345_GUI
             // time to send the 14-byte reply.
             WriteLine("");
             Thread.Sleep(1000);
-            // A single Read may return fewer than 14 bytes; any missing bytes stay zero in the
-            // buffer.
-            Read(buffer, 0, 14);
+            // A single Read may return fewer than 14 bytes, so it reads until all 14 are in.
+            int Count = 0;
+            while (Count < 14)
+            {
+                Count += Read(buffer, Count, 14 - Count);
+            }
 
             //parse serial frame
             Received = AsciiEndocing.GetString(buffer).Trim();
