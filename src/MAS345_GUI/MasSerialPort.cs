@@ -16,8 +16,7 @@ namespace MAS345_GUI
             DateTime Time;
             MeasureType Type;
             double Value;
-            double ValueSign = 1;
-            Encoding AsciiEndocing = Encoding.ASCII;
+            double ValueFactor = 1;
             Byte[] buffer = new Byte[14];
             String Received = "";
 
@@ -27,13 +26,13 @@ namespace MAS345_GUI
             Thread.Sleep(1000);
             // A single Read may return fewer than 14 bytes, so it reads until all 14 are in.
             int Count = 0;
-            while (Count < 14)
+            while (Count < buffer.Length)
             {
-                Count += Read(buffer, Count, 14 - Count);
+                Count += Read(buffer, Count, buffer.Length - Count);
             }
 
             //parse serial frame
-            Received = AsciiEndocing.GetString(buffer).Trim();
+            Received = Encoding.ASCII.GetString(buffer).Trim();
 
             // Characters 9 to 12 hold the unit text; this only sets the scale factor and leaves
             // Type to the prefix.
@@ -41,15 +40,15 @@ namespace MAS345_GUI
             {
                 case "mV":
                 case "mA":
-                    // ValueSign carries both the scale factor and the sign, for example "kOhm"
+                    // ValueFactor carries both the scale factor and the sign, for example "kOhm"
                     // with '-' gives -1000.
-                    ValueSign = 1e-3;
+                    ValueFactor = 1e-3;
                     break;
                 case "MOhm":
-                    ValueSign = 1e6;
+                    ValueFactor = 1e6;
                     break;
                 case "kOhm":
-                    ValueSign = 1e3;
+                    ValueFactor = 1e3;
                     break;
             }
 
@@ -57,7 +56,7 @@ namespace MAS345_GUI
             // from here.
             if (Received.Substring(3,1).Equals("-"))
             {
-                ValueSign *= -1;
+                ValueFactor *= -1;
             }
 
             Time = DateTime.Now;
@@ -115,7 +114,7 @@ namespace MAS345_GUI
                 // InvalidDataException.
                 throw new System.IO.InvalidDataException();
             }
-            Value *= ValueSign;
+            Value *= ValueFactor;
             return new MeasureUnit(Time, Type, Value);
         }
     }
