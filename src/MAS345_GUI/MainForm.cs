@@ -235,7 +235,7 @@ namespace MAS345_GUI
             App.Visible = true;
             Sheet.Name = "MAS-345";
             var Header = new[] { "Time", "Type", "Value", "Comment" };
-            for (int Column = 1; Column <= 4; Column++)
+            for (int Column = 1; Column <= Header.Length; Column++)
                 Sheet.Cells[1, Column] = Header[Column - 1];
             for (int Row = 2; Row <= Readings.Count + 1; Row++)
             {
